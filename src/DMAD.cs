@@ -39,6 +39,12 @@ public class DMAD : MonoBehaviour
     /// </summary>
     void Awake()
     {
+        // A stored RemoveAd of 1 suppresses banner and interstitial display; any other value keeps
+        // the inspector setting.
+        if (PlayerPrefs.GetInt("RemoveAd") == 1)
+        {
+            isHideAds = true;
+        }
         if (instance == null)
         {
             instance = this;
@@ -55,12 +61,6 @@ public class DMAD : MonoBehaviour
             instance = this;
             initializeAds();
             DontDestroyOnLoad(this);
-        }
-        // A stored RemoveAd of 1 suppresses banner and interstitial display; any other value keeps
-        // the inspector setting.
-        if (PlayerPrefs.GetInt("RemoveAd") == 1)
-        {
-            isHideAds = true;
         }
     }
 
@@ -651,7 +651,7 @@ public class DMAD : MonoBehaviour
     public string ShowMoreFun()
     {
         string url = string.Empty;
-        if (gameAccount == GameAccount.OXOAPPS)
+        if (gameAccount == GameAccount.OXO)
         {
             url = "market://search?q=oxoapps&c=apps";
         }
@@ -659,11 +659,11 @@ public class DMAD : MonoBehaviour
         {
             url = "market://search?q=NorbeVio&c=apps";
         }
-        else if (gameAccount == GameAccount.SYNELIO3D)
+        else if (gameAccount == GameAccount.OXO3D)
         {
             url = "market://search?q=SYNELIO+3D+Studio+-+Free+Action+and+Simulator+Games&c=apps";
         }
-        else if (gameAccount == GameAccount.CYTAREN)
+        else if (gameAccount == GameAccount.HAPPYBG)
         {
             url = "market://search?q=Example+Kids+Studio&c=apps";
         }

@@ -163,37 +163,37 @@ public class IAPManager : MonoBehaviour, IStoreListener
         {
             Debug.Log("You just bought Pack 1");
             GameManager.Instance.PackId = 1;
-            gameObject.GetComponent<IAPModel>().GiveReward();
+            GiveReward();
         }
         else if (String.Equals(args.purchasedProduct.definition.id, PRODUCT_Pack2, StringComparison.Ordinal))
         {
             Debug.Log("You just bought Pack 2");
             GameManager.Instance.PackId = 2;
-            gameObject.GetComponent<IAPModel>().GiveReward();
+            GiveReward();
         }
         else if (String.Equals(args.purchasedProduct.definition.id, PRODUCT_Pack3, StringComparison.Ordinal))
         {
             Debug.Log("You just bought Pack3");
             GameManager.Instance.PackId = 3;
-            gameObject.GetComponent<IAPModel>().GiveReward();
+            GiveReward();
         }
         else if (String.Equals(args.purchasedProduct.definition.id, PRODUCT_Pack4, StringComparison.Ordinal))
         {
             Debug.Log("You just bought Pack4");
             GameManager.Instance.PackId = 4;
-            gameObject.GetComponent<IAPModel>().GiveReward();
+            GiveReward();
         }
         else if (String.Equals(args.purchasedProduct.definition.id, PRODUCT_Pack5, StringComparison.Ordinal))
         {
             Debug.Log("You just bought Pack5");
             GameManager.Instance.PackId = 5;
-            gameObject.GetComponent<IAPModel>().GiveReward();
+            GiveReward();
         }
         else if (String.Equals(args.purchasedProduct.definition.id, PRODUCT_Pack6, StringComparison.Ordinal))
         {
             Debug.Log("You just bought Pack6");
             GameManager.Instance.PackId = 6;
-            gameObject.GetComponent<IAPModel>().GiveReward();
+            GiveReward();
         }
         else
         {
@@ -201,6 +201,20 @@ public class IAPManager : MonoBehaviour, IStoreListener
         }
 
         return PurchaseProcessingResult.Complete;
+    }
+
+    // Packs bought from the IAPModel2 panel (isIAP2 set) are granted there, the others by IAPModel.
+    void GiveReward()
+    {
+        if (GameManager.Instance.isIAP2)
+        {
+            GameManager.Instance.isIAP2 = false;
+            FindObjectOfType<IAPModel2>().GiveReward();
+        }
+        else
+        {
+            gameObject.GetComponent<IAPModel>().GiveReward();
+        }
     }
 
     public void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason)

@@ -57,6 +57,7 @@ public class IAPModel : MonoBehaviour
     public void callRestorePurchases()
     {
         Debug.Log("callRestorePurchases");
+        IAPManager.Instance.RestorePurchases();
     }
     public void GiveReward()
     {

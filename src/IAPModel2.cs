@@ -48,6 +48,7 @@ public class IAPModel2 : MonoBehaviour {
 
     public void callRestorePurchases() {
         Debug.Log("callRestorePurchases");
+        IAPManager.Instance.RestorePurchases();
     }
 
     public void GiveReward() {

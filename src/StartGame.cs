@@ -483,7 +483,7 @@ public class StartGame : MonoBehaviour
         RevivePopUp.SetActive(false);
         PieChart.SetActive(false);
 
-        AdsCalling.Instance.ShowInterstitial();
+        DMAD.Instance.ShowInterstitial("2");
 
         GameManager.Instance.isStop = true;
         Loading.SetActive(true);

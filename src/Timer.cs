@@ -64,7 +64,7 @@ public class Timer : MonoBehaviour
         // With isStop set, any later StartTimer call returns at once instead of counting again.
         GameManager.Instance.isStop = true;
         Loading.SetActive(true);
-        AdsCalling.Instance.ShowInterstitial();
+        DMAD.Instance.ShowInterstitial("2");
         // Invoke finds HideLoading by its name string, so renaming the method stops the loading
         // screen from hiding.
         Invoke("HideLoading", 1);
