@@ -84,11 +84,15 @@ public static class Host
     static string Run(string line)
     {
         string[] w = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+        if (w.Length == 0)
+        {
+            return "";
+        }
         string own = "";
         bool step = true;
         try
         {
-            switch (w.Length > 0 ? w[0] : "")
+            switch (w[0])
             {
                 case "click": own = Click(w[1], w[2], w.Length > 3 ? string.Join(" ", w.Skip(3)) : null); break;
                 case "type": own = Write(w[1], string.Join(" ", w.Skip(2))); break;
@@ -124,7 +128,13 @@ public static class Host
         }
         if (step && running)
         {
+            // A scene loaded at the end of the frame starts its scripts in the next one.
+            Camera cam = Camera.main;
             EngineHost.Step();
+            if (Camera.main != cam)
+            {
+                EngineHost.Step();
+            }
         }
         if (EngineHost.Quitting)
         {
@@ -214,7 +224,7 @@ public static class Host
         }
     }
 
-    /// <summary>One line per object: name, #tag, (off), "text", image on/off, scale, world position.</summary>
+    /// <summary>One line per object: name, #tag, (off), "text", muted, image on/off (sprite), scale, world position, turn.</summary>
     static string Show(string path)
     {
         StringBuilder sb = new StringBuilder();
@@ -248,9 +258,13 @@ public static class Host
         Text text = g.GetComponent<Text>();
         Image image = g.GetComponent<Image>();
         sb.Append(text != null ? " \"" + text.text + (text.enabled ? "\"" : "\" (hidden)") : "");
-        sb.Append(image != null ? (image.enabled ? " image:on" : " image:off") : "");
+        AudioSource audio = g.GetComponent<AudioSource>();
+        sb.Append(audio != null && audio.mute ? " muted" : "");
+        sb.Append(image != null ? (image.enabled ? " image:on" : " image:off") + (image.sprite ? "(" + image.sprite.name + ")" : "") : "");
         string scale = Vec(g.transform.localScale), pos = Vec(g.transform.position);
-        sb.Append(scale != "(1,1,1)" ? " scale" + scale : "").Append(pos != "(0,0,0)" ? " pos" + pos : "").Append('\n');
+        float turn = g.transform.localRotation.eulerAngles.z;
+        sb.Append(scale != "(1,1,1)" ? " scale" + scale : "").Append(pos != "(0,0,0)" ? " pos" + pos : "");
+        sb.Append(turn != 0 ? string.Format(CultureInfo.InvariantCulture, " rot{0:0.#}", turn) : "").Append('\n');
         for (int i = 0; i < g.transform.childCount; i++)
         {
             Describe(g.transform.GetChild(i).gameObject, depth + 1, activeOnly, sb);

@@ -19,6 +19,7 @@ public static class MenuScene
 
         GameObject canvas = Make.Obj("Canvas");
         MainMenu menu = canvas.AddComponent<MainMenu>();
+        // OpenFB pays its gems only for the button named "0".
         menu.FB = Make.Obj("0", canvas);
         menu.YT = Make.Obj("YT", canvas);
         menu.Gems = Make.Text("GemsText", Make.Obj("Gems", canvas), "0");
@@ -99,7 +100,8 @@ public static class MenuScene
         // OpenCount skips the last child of each row: a row title closes each row.
         for (int r = 0; r < 6; r++)
         {
-            Make.Text("Title", content.transform.GetChild(r).gameObject, content.transform.GetChild(r).name);
+            GameObject row = content.transform.GetChild(r).gameObject;
+            Make.Text("Title", row, row.name);
         }
 
         OpenCount count = Make.Obj("OpenCount", panel).AddComponent<OpenCount>();

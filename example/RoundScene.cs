@@ -104,7 +104,8 @@ public static class RoundScene
         ec.GrowthRate = 0.1f;
         ec.additionInGrowth = 0.05f;
         ec.MaxSize = 3f;
-        ec.MultipleFactor = 2;
+        // Rivals grow after 3, 7, 11... items (the player after 3, 5, 7...), so the player keeps up.
+        ec.MultipleFactor = 4;
 
         // HUD. Solo: the timer (child 0 holds Timer) and the board; team: the pie chart.
         GameObject timerPanel = B.Obj("TimerPanel", canvas, null, false);

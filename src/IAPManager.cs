@@ -221,5 +221,7 @@ public class IAPManager : MonoBehaviour, IStoreListener
     {
         Debug.Log(string.Format("OnPurchaseFailed: FAIL. Product: '{0}', PurchaseFailureReason: {1}",
            product.definition.storeSpecificId, failureReason));
+        // The purchase is over, so the next one is not taken for the IAPModel2 panel's.
+        GameManager.Instance.isIAP2 = false;
     }
 }

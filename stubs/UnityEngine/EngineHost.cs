@@ -327,7 +327,6 @@ namespace UnityEngine
             {
                 Component copy = (Component)Activator.CreateInstance(c.GetType(), true);
                 copy.gameObject = go;
-                copy.name = c.name;
                 go.components.Add(copy);
                 map[c] = copy;
             }
@@ -446,10 +445,17 @@ namespace UnityEngine
                     }
                 }
             }
+            // A contact that an earlier message in this step switched off is not reported.
             foreach ((Collider a, Collider b) in now.Where(p => !contacts.Contains(p)).ToList())
             {
-                SendTo(a.gameObject, "OnTriggerEnter", b);
-                SendTo(b.gameObject, "OnTriggerEnter", a);
+                if (Live(a) && Live(b))
+                {
+                    SendTo(a.gameObject, "OnTriggerEnter", b);
+                }
+                if (Live(a) && Live(b))
+                {
+                    SendTo(b.gameObject, "OnTriggerEnter", a);
+                }
             }
             foreach ((Collider a, Collider b) in contacts.Where(p => !now.Contains(p)).ToList())
             {
@@ -460,6 +466,11 @@ namespace UnityEngine
                 }
             }
             contacts = now;
+        }
+
+        static bool Live(Collider c)
+        {
+            return c && c.enabled && c.gameObject.activeInHierarchy;
         }
 
         static bool Related(Transform a, Transform b)

@@ -12,7 +12,7 @@ namespace UnityEngine
     public class Object
     {
         internal bool destroyed;
-        public string name { get; set; }
+        public virtual string name { get; set; }
 
         public static implicit operator bool(Object o)
         {
@@ -175,6 +175,13 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
 
+        /// <summary>The name of the component's GameObject.</summary>
+        public override string name
+        {
+            get { return gameObject.name; }
+            set { gameObject.name = value; }
+        }
+
         public string tag
         {
             get { return gameObject.tag; }
@@ -214,7 +221,7 @@ namespace UnityEngine
         {
             if (!gameObject.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + gameObject.name + "' is inactive!");
+                Debug.LogError("Coroutine couldn't be started because the game object '" + gameObject.name + "' is inactive!");
                 return null;
             }
             EngineHost.Pending p = new EngineHost.Pending { owner = this, routine = routine };
