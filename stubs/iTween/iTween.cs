@@ -1,7 +1,6 @@
 // Stand-in for the iTween tween library: linear ScaleTo and RotateBy (optionally looping) and Stop, each tween a component updated by the engine.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 public class iTween : MonoBehaviour
@@ -17,7 +16,6 @@ public class iTween : MonoBehaviour
         loop
     }
 
-    static List<iTween> tweens;
     string type;
     float time;
     float elapsed;
@@ -69,9 +67,9 @@ public class iTween : MonoBehaviour
     /// </summary>
     public static void Stop(GameObject target, string type)
     {
-        foreach (iTween tween in tweens == null ? new List<iTween>() : new List<iTween>(tweens))
+        foreach (iTween tween in target.GetComponents<iTween>())
         {
-            if (tween.gameObject == target && string.Equals(tween.type, type, StringComparison.OrdinalIgnoreCase))
+            if (string.Equals(tween.type, type, StringComparison.OrdinalIgnoreCase))
             {
                 tween.End();
             }
@@ -80,13 +78,7 @@ public class iTween : MonoBehaviour
 
     static iTween Begin(GameObject target, string type, Hashtable args)
     {
-        if (tweens == null)
-        {
-            tweens = new List<iTween>();
-        }
-        tweens.RemoveAll(t => t == null);
         iTween tween = target.AddComponent<iTween>();
-        tweens.Add(tween);
         tween.type = type;
         tween.time = Read(args, "time", 1f);
         tween.loopType = args["looptype"] is LoopType ? (LoopType)args["looptype"] : LoopType.none;
@@ -101,7 +93,6 @@ public class iTween : MonoBehaviour
     void End()
     {
         stopped = true;
-        tweens.Remove(this);
         Destroy(this);
     }
 
