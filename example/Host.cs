@@ -18,6 +18,10 @@ public static class Host
     const string Usage = "commands: click OBJECT METHOD [ARG] | type OBJECT TEXT | wait SECONDS | touch X Y | release"
         + " | mouse X Y | mouseup | key NAME | offline | online | pause | resume | adclick banner|interstitial|video"
         + " | show [OBJECT] | prefs | quit   (OBJECT: a name, or parent/name)";
+    // What only a completed purchase calls: no button, so no click, may grant it.
+    static readonly string[] PurchaseOnly = { "IAPModel.GiveReward", "IAPModel.RemoveAd", "IAPModel.OpenSkin",
+        "IAPModel.OpenGlaxy", "IAPModel2.GiveReward", "IAPModel2.RemoveAd", "IAPModel2.OpenSkin", "IAPModel2.OpenGlaxy",
+        "MainMenu.RemoveAds" };
     static string prefsPath;
     static bool running;
 
@@ -156,6 +160,11 @@ public static class Host
         {
             MethodInfo m = script.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
                 .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == count);
+            string member = script.GetType().Name + "." + method;
+            if (m != null && PurchaseOnly.Contains(member))
+            {
+                return member + " is granted by a completed purchase only";
+            }
             if (m != null)
             {
                 m.Invoke(script, count == 0 ? null : new[] { Arg(arg, m.GetParameters()[0].ParameterType, target) });

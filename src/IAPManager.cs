@@ -204,6 +204,7 @@ public class IAPManager : MonoBehaviour, IStoreListener
     }
 
     // Packs bought from the IAPModel2 panel (isIAP2 set) are granted there, the others by IAPModel.
+    // The store keeps the first IAPManager as its listener, so both are found in the live scene.
     void GiveReward()
     {
         if (GameManager.Instance.isIAP2)
@@ -213,7 +214,7 @@ public class IAPManager : MonoBehaviour, IStoreListener
         }
         else
         {
-            gameObject.GetComponent<IAPModel>().GiveReward();
+            FindObjectOfType<IAPModel>().GiveReward();
         }
     }
 

@@ -136,9 +136,9 @@ public class Timer : MonoBehaviour
             {
                 fscore = UnityEngine.Random.Range(80, 110);
             }
-            // The player's row is found by its name text. If no row matches, PlayerScore keeps its
-            // earlier value.
-            if (m == PlayerPrefs.GetString("Name"))
+            // The player's row is the one at its rank, Pos (row 5 is sixth place). A row hidden
+            // earlier keeps the player's name, so the name text alone could mark two rows.
+            if (i == Pos - 1)
             {
                 Score.transform.GetChild(i).transform.GetChild(3).gameObject.SetActive(true);
                 GameManager.Instance.PlayerScore = fscore;

@@ -274,12 +274,15 @@ public class RoundTests : GameTest
         Assert.False(GM.isShield);
     }
 
-    // Job 24: warning at 10 s; the board ranks the biggest first; at 0 the score board, gems, a win and an interstitial.
+    // Job 24: warning at 10 s; the board ranks the biggest first; at 0 the score board, one marked row, its gems, a win and an interstitial.
     [Fact]
     public void SoloRoundEnd()
     {
         int gems = Pref("Gems");
         Play("TimeAttack");
+        Do("wait 0.1");
+        // Every blob starts at one size, so the board first draws the player sixth, in row 5.
+        Assert.Equal(("You", 6), (Label(Round.LeaderBoard, 5, 1), Clock.Pos));
         Scale(Player, 2);
         Clock.Seconds = 11;
         Do("wait 1.1");
@@ -292,12 +295,12 @@ public class RoundTests : GameTest
         GameObject board = Round.ScorePopUp;
         Assert.True(board.activeSelf);
         Assert.False(Round.LeaderBoard.activeSelf);
-        Assert.True(Kid(board, 0, 3).activeSelf);
+        Assert.Equal(new[] { 0 }, Enumerable.Range(0, 6).Where(i => Kid(board, i, 3).activeSelf));
         Assert.Equal("1. You", Label(board, 0, 1));
-        int won = Mathf.RoundToInt(GM.PlayerScore);
+        int won = Pref("Gems") - gems;
+        Assert.InRange(won, 300, 349);
         Assert.Equal(won.ToString(), Label(board, 0, 2));
         Assert.Equal(gems.ToString(), Label(board, 7, 0));
-        Assert.Equal(gems + won, Pref("Gems"));
         Assert.Equal(1, Pref("Wins"));
         Assert.Equal(1, Pref("ConWins"));
         Assert.Contains("AdShown_Scene_2", said);
@@ -480,18 +483,17 @@ public class RoundTests : GameTest
         Assert.Equal(3, Pref("ConWins"));
     }
 
-    // A loss resets the streak and keeps the wins: second place solo, a tie with a team.
+    // A loss resets the streak and keeps the wins: last place solo (paid row 5's gems), a tie with a team.
     [Fact]
     public void LossResetsStreak()
     {
         PlayerPrefs.SetInt("Wins", 5);
         PlayerPrefs.SetInt("ConWins", 5);
-        Play("TimeAttack");
-        Scale(Rivals[0], 3);
-        Scale(Player, 2);
-        Clock.Seconds = 1;
-        Do("wait 2.2");
-        Assert.Equal(2, Clock.Pos);
+        int gems = Pref("Gems");
+        SoloRound(0.5f);
+        Assert.Equal(6, Clock.Pos);
+        Assert.Equal(new[] { 5 }, Enumerable.Range(0, 6).Where(i => Kid(Round.ScorePopUp, i, 3).activeSelf));
+        Assert.InRange(Pref("Gems") - gems, 80, 109);
         Assert.Equal(0, Pref("ConWins"));
 
         PlayerPrefs.SetInt("ConWins", 5);

@@ -123,13 +123,15 @@ public class ShopTests : GameTest
         Assert.Equal((7, 26), (GameManager.Instance.GlaxyId, GameManager.Instance.SkinId));
     }
 
-    // Job 16: the store declines by default: OnPurchaseFailed, nothing granted, the banner stays.
+    // Job 16: the store declines by default: OnPurchaseFailed, nothing granted, the banner stays; no click grants a purchase.
     [Fact]
     public void UnpaidPackGrantsNothing()
     {
         string said = Do("click Canvas Store", "click IAP CallBuy_Pack5 Buttn/4");
         Assert.Contains("OnPurchaseFailed: FAIL. Product: 'space_io_pack5', PurchaseFailureReason: PaymentDeclined", said);
-        Assert.Equal((200, 0, 0), (Pref("Gems"), Pref("RemoveAd"), Pref("GlaxIAP5")));
+        string[] grants = { "IAP RemoveAd", "IAP OpenGlaxy 9", "IAP GiveReward", "Packs OpenSkin 24", "Packs RemoveAd", "Canvas RemoveAds" };
+        Assert.All(grants, g => Assert.EndsWith("is granted by a completed purchase only", Do("click " + g)));
+        Assert.Equal((200, 0, 0, 0, 0), (Pref("Gems"), Pref("RemoveAd"), Pref("GlaxIAP5"), Pref("GlaxiIndex"), Pref("SkinIndex")));
         Assert.Equal("", Do("adclick banner"));
     }
 
@@ -137,11 +139,13 @@ public class ShopTests : GameTest
     [Fact]
     public void ApprovedPacksGrant()
     {
-        Do("click Canvas Store");
+        Do("click Canvas FpackCloseclose", "click Canvas Store");
         Paid("click Packs CallBuy_Pack1", "click Packs CallBuy_Pack2", "click Packs CallBuy_Pack3", "click Packs CallBuy_Pack4");
         Assert.False(GameManager.Instance.isIAP2);
         Assert.True(GameObject.Find("AchievementBar") == null, "IAPModel2 grants without the bar");
         Assert.Equal((6, 5, 2700, "11"), (Pref("GlaxiIndex"), Pref("SkinIndex"), Pref("Gems"), TextOf(Obj("Count"))));
+        // After a round the store still answers the first menu's IAPManager.
+        Do("click Canvas TimeAttack", "click Canvas onHomeClick", "click Canvas Store");
         Paid("click IAP CallBuy_Pack5 Buttn/4", "click IAP CallBuy_Pack6 Buttn/5");
         Assert.Equal("ITEMS UNLOCKED", TextOf(Obj("BarText")));
         Assert.Equal((8, 7, 9200, "15"), (Pref("GlaxiIndex"), Pref("SkinIndex"), Pref("Gems"), TextOf(Obj("Count"))));
@@ -166,13 +170,15 @@ public class ShopTests : GameTest
         string ended = EndRound();
         Assert.Contains("analytics: AdRequested_Scene_2", ended);
         Assert.DoesNotContain("ad shown", ended);
+        Assert.Equal("no interstitial ad to click", Do("adclick interstitial"));
         Assert.Contains("ad shown: interstitial", Do("wait 1.1"));
         Assert.Contains("analytics: AdClicked_Scene_2", Do("adclick interstitial"));
-        Do("click Canvas onHomeClick", "click Canvas RemoveAds");
-        Assert.Equal("no banner ad to click", Do("adclick banner"));
+        // A completed remove-ads purchase stores RemoveAd; the next start shows no ads.
+        PlayerPrefs.SetInt("RemoveAd", 1);
         Restart();
         Assert.DoesNotContain("BannerLoaded", EngineHost.Output);
         Assert.Equal("no banner ad to click", Do("adclick banner"));
+        Assert.DoesNotContain("ad shown", EndRound() + Do("wait 1.1"));
     }
 
     // Job 27: string, int and float lists read back; a shorter list leaves no stale entry; boot printed the test names.

@@ -21,8 +21,9 @@ namespace GoogleMobileAds.Api
         }
 
         /// <summary>
-        /// Host only: the user taps the last live ad of this kind ("banner", "interstitial" or
-        /// "video"). Returns false when there is none.
+        /// Host only: the user taps the ad of this kind that is on screen: a loaded banner, or the
+        /// last interstitial or video shown ("banner", "interstitial" or "video"). Returns false
+        /// when there is none.
         /// </summary>
         public static bool UserClick(string kind)
         {
@@ -95,12 +96,13 @@ namespace GoogleMobileAds.Api
     }
 
     /// <summary>
-    /// What the three ad formats share: loading, being shown once, the user's tap, and the list of
-    /// live ads that the host's taps go to. A destroyed ad raises nothing.
+    /// What the three ad formats share: loading, being shown once, the user's tap, and the ads
+    /// that the host's taps go to. A destroyed ad raises nothing, but for a tap on it as shown.
     /// </summary>
     public abstract class AdBase
     {
         static List<AdBase> live;
+        static Dictionary<string, AdBase> shown;
         readonly string kind;
         protected string adUnitId;
         protected bool loaded;
@@ -125,7 +127,16 @@ namespace GoogleMobileAds.Api
 
         internal static AdBase Last(string kind)
         {
-            return live == null ? null : live.FindLast(ad => ad.kind == kind);
+            AdBase ad = null;
+            if (kind == "banner")
+            {
+                ad = live == null ? null : live.FindLast(b => b.kind == kind && b.loaded);
+            }
+            else if (shown != null)
+            {
+                shown.TryGetValue(kind, out ad);
+            }
+            return ad;
         }
 
         protected void Raise(EventHandler<EventArgs> handler)
@@ -163,6 +174,11 @@ namespace GoogleMobileAds.Api
                 return;
             }
             loaded = false;
+            if (shown == null)
+            {
+                shown = new Dictionary<string, AdBase>();
+            }
+            shown[kind] = this;
             EngineHost.Print("ad shown: " + kind + " " + adUnitId);
             Raise(OnAdOpening);
             Play();
@@ -179,7 +195,11 @@ namespace GoogleMobileAds.Api
             {
                 Raise(OnAdOpening);
             }
-            Raise(OnAdLeavingApplication);
+            // The tap came while the ad was on screen, before its close disposed of it.
+            if (OnAdLeavingApplication != null)
+            {
+                OnAdLeavingApplication(this, EventArgs.Empty);
+            }
         }
 
         protected void Discard()
