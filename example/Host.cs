@@ -160,13 +160,13 @@ public static class Host
         {
             MethodInfo m = script.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
                 .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == count);
-            string member = script.GetType().Name + "." + method;
-            if (m != null && PurchaseOnly.Contains(member))
-            {
-                return member + " is granted by a completed purchase only";
-            }
             if (m != null)
             {
+                string member = script.GetType().Name + "." + method;
+                if (PurchaseOnly.Contains(member))
+                {
+                    return member + " is granted by a completed purchase only";
+                }
                 m.Invoke(script, count == 0 ? null : new[] { Arg(arg, m.GetParameters()[0].ParameterType, target) });
                 return "";
             }
