@@ -585,10 +585,6 @@ public class DMAD : MonoBehaviour
         {
             print("HandleRewardBasedVideoStarted event received");
         }
-        // Invoke finds the method by name, so renaming giveRewardToUser breaks this without a
-        // compile error. The reward follows the video start by 0.3 s, not
-        // HandleRewardBasedVideoRewarded.
-        Invoke("giveRewardToUser", 0.3f);
     }
 
     public void HandleRewardBasedVideoClosed(object sender, EventArgs args)
@@ -602,8 +598,8 @@ public class DMAD : MonoBehaviour
     }
 
     /// <summary>
-    /// Amount and type from the ad are only logged; what the player gets is decided in
-    /// giveRewardToUser.
+    /// Raised only when the video has played to its end. Amount and type from the ad are only
+    /// logged; what the player gets is decided in giveRewardToUser.
     /// </summary>
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)
     {
@@ -613,6 +609,9 @@ public class DMAD : MonoBehaviour
         {
             print("Ad HandleRewardBasedVideoRewarded event received for " + amount.ToString() + " Test Coins" + type);
         }
+        // Invoke finds the method by name, so renaming giveRewardToUser breaks this without a
+        // compile error. The reward follows the completed video by 0.3 s.
+        Invoke("giveRewardToUser", 0.3f);
     }
 
     public void HandleRewardBasedVideoLeftApplication(object sender, EventArgs args)

@@ -156,6 +156,8 @@ public class Enemy : MonoBehaviour
                                 gameObject.GetComponent<Rigidbody>().isKinematic = true;
                                 Movtime = UnityEngine.Random.Range(3, 8);
                                 count = 1;
+                                StopAllCoroutines();
+                                CancelInvoke("StopWait");
                                 StartCoroutine(StartMove(other, Movtime));
                             }
 
@@ -188,6 +190,8 @@ public class Enemy : MonoBehaviour
                                 // The blob's own sphere collider stays off while it chases and is
                                 // turned back on when the chase ends or the blob is idle.
                                 gameObject.GetComponent<SphereCollider>().enabled = false;
+                                StopAllCoroutines();
+                                CancelInvoke("StopWait");
                                 StartCoroutine(StartMove(other, Movtime));
                             }
 
@@ -208,6 +212,8 @@ public class Enemy : MonoBehaviour
                             gameObject.GetComponent<Rigidbody>().isKinematic = true;
                             Movtime = UnityEngine.Random.Range(3, 8);
                             count = 1;
+                            StopAllCoroutines();
+                            CancelInvoke("StopWait");
                             StartCoroutine(StartMove(other, Movtime));
                         }
 
@@ -218,6 +224,8 @@ public class Enemy : MonoBehaviour
     }
     //AI WORK
 
+    // Each new move stops the one before and its pending rest, so the end of an old move never
+    // cuts a new one short.
     IEnumerator StartMove(Collider other, float WaitTime)
     {
         yield return new WaitForSeconds(WaitTime);

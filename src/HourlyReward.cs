@@ -178,12 +178,12 @@ public class HourlyReward : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows the coin animation, and two seconds later credits 50 gems.
+    /// Shows the coin animation, and two seconds later credits the reward amount.
     /// </summary>
     public void generateTrophies(int maxGerms)
     {
         CoinsAnim.SetActive(true);
-        CoinsAnim.transform.GetChild(0).transform.GetChild(1).transform.GetChild(0).GetComponent<Text>().text = "+50";
+        CoinsAnim.transform.GetChild(0).transform.GetChild(1).transform.GetChild(0).GetComponent<Text>().text = "+" + maxGerms;
         // Invoke uses the method name, so renaming DestroyTrophies silently stops the payout.
         Invoke("DestroyTrophies", 2f);
     }
@@ -191,7 +191,7 @@ public class HourlyReward : MonoBehaviour
     void DestroyTrophies()
     {
         // Adds to the stored gem total; the label then shows the saved value.
-        PlayerPrefs.SetInt("Gems", PlayerPrefs.GetInt("Gems") + 50);
+        PlayerPrefs.SetInt("Gems", PlayerPrefs.GetInt("Gems") + Dailyreward_Amount);
         Gems.text = PlayerPrefs.GetInt("Gems").ToString();
         CoinsAnim.SetActive(false);
     }

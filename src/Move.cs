@@ -22,12 +22,12 @@ public class Move : MonoBehaviour
     {
 
 
-        if (!IsStopDrag && GameManager.Instance.isStop == false)
+        // GetTouch(0) throws when there is no active touch, so nothing moves while no finger is
+        // down.
+        if (!IsStopDrag && GameManager.Instance.isStop == false && Input.touchCount > 0)
         {
 
 
-            // GetTouch(0) throws when there is no active touch, so this branch assumes a finger is
-            // down whenever dragging is enabled.
             Touch touch = Input.GetTouch(0);
 
             var pos = Camera.main.ScreenToWorldPoint(new Vector3(touch.position.x, touch.position.y, Camera.main.nearClipPlane));

@@ -19,9 +19,10 @@ public class ParticleScript : MonoBehaviour
         transform.GetChild(prev).gameObject.SetActive(false);
         transform.GetChild(prev2).gameObject.SetActive(false);
 
-        // Redraws until id differs from prev and id2, and id2 from prev2, and rejects a swapped
-        // pair. With fewer than three children this loop never ends.
-        while (id == prev || id == id2 || (id == prev2 && id2 == prev || id2 == prev2))
+        // Redraws until id differs from id2 and, with more than two children, id from prev and id2
+        // from prev2, and rejects a swapped pair. With fewer than two children this loop never
+        // ends.
+        while (id == id2 || transform.childCount > 2 && (id == prev || (id == prev2 && id2 == prev || id2 == prev2)))
         {
             id = Random.Range(0, transform.childCount);
             id2 = Random.Range(0, transform.childCount);

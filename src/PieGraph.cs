@@ -29,12 +29,12 @@ public class PieGraph : MonoBehaviour
         }
 
         // The last child is skipped, so there must be exactly one more child than scores (4). When
-        // all scores are 0, total is 0 and fillAmount becomes NaN.
+        // all scores are 0, every wedge is empty.
         for (int i = 0; i < this.gameObject.transform.childCount-1; i++) {
 
 
 
-            this.gameObject.transform.GetChild(i).GetComponent<Image>().fillAmount = (scores[i] / total);
+            this.gameObject.transform.GetChild(i).GetComponent<Image>().fillAmount = total > 0f ? (scores[i] / total) : 0f;
             this.gameObject.transform.GetChild(i).
                 GetComponent<Image>().transform.rotation = Quaternion.Euler(0f, 0f, lastRot);
             // Each wedge starts where the previous one ended, for example fills of 0.5 and 0.25

@@ -54,12 +54,14 @@ public class Rotate360 : MonoBehaviour
         RevStartAnim();
     }
     /// <summary>
-    /// Stops every RotateBy tween on this object and snaps it back to zero rotation.
+    /// Stops every RotateBy tween on this object and snaps it back to zero rotation, so the next
+    /// StartRotation starts again.
     /// </summary>
     public void StopRotation()
     {
         iTween.Stop(gameObject, "RotateBy");
         gameObject.transform.localRotation = Quaternion.Euler(0f, 0f, 0f);
+        count = 0;
        
     }
 }

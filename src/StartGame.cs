@@ -268,9 +268,13 @@ public class StartGame : MonoBehaviour
 
     public void HideLoading()
     {
-        GameManager.Instance.isStop = false;
         Loading.SetActive(false);
-        Timer.transform.GetChild(0).GetComponent<Timer>().StartTimer();
+        // Behind the end popup the finished round stays stopped and its clock off.
+        if (!EndPopUp.activeSelf)
+        {
+            GameManager.Instance.isStop = false;
+            Timer.transform.GetChild(0).GetComponent<Timer>().StartTimer();
+        }
     }
 
     public void PlayGame()

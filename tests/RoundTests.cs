@@ -162,7 +162,8 @@ public class RoundTests : GameTest
     [Fact]
     public void Moving()
     {
-        Play("TimeAttack");
+        // No finger is down yet, and nothing fails.
+        Assert.DoesNotContain("Exception", Do("click Canvas TimeAttack", "wait 0.5"));
         Do("touch 0 240", "wait 3", "release");
         Vector3 p = Player.transform.position;
         Assert.InRange(p.x, -3f, 3f);

@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using GoogleMobileAds.Android.Mediation.UnityAds;
+using GoogleMobileAds.Api;
 using GoogleMobileAds.Mediation;
 using SimpleJSON;
 using UnityEngine;
@@ -50,7 +52,7 @@ public class ShopTests : GameTest
         PlayerPrefs.SetInt(key, value);
     }
 
-    // Job 12: offline shows NoInterNet; a video pays 50 gems 0.3 s after it starts; no video shows NoVideo.
+    // Job 12: offline shows NoInterNet; a video pays 50 gems 0.3 s after it plays to its end; no video shows NoVideo.
     [Fact]
     public void VideoForGems()
     {
@@ -61,6 +63,10 @@ public class ShopTests : GameTest
         Do("wait 0.3");
         Assert.Equal(250, Pref("Gems"));
         Assert.Equal("250", TextOf(Obj("GemsText")));
+        // A video closed before its end pays nothing.
+        RewardBasedVideoAd.CloseNextEarly = true;
+        Assert.Contains("ad shown: video", Do("click Canvas RewardVid", "wait 0.3"));
+        Assert.Equal(250, Pref("Gems"));
         // A video that closes offline can't reload, so the next request finds none.
         Do("offline", "click DMAD ShowRewardBasedVideo", "wait 0.3", "online");
         Assert.DoesNotContain("ad shown", Do("click Canvas RewardVid", "wait 0.3"));
@@ -241,6 +247,12 @@ public class ShopTests : GameTest
             Assert.True(lit().Length == 3, "period " + period + " lit " + lit());
             first = lit();
         }
+        // Of only two sparks, both light, again and again.
+        GameObject two = Build.Obj("Two");
+        Build.Obj("A", two, active: false);
+        Build.Obj("B", two, active: false);
+        Assert.True(Task.Run(() => { two.AddComponent<ParticleScript>(); Do("wait 2.1"); }).Wait(5000), "the sparks hang");
+        Assert.True(two.transform.GetChild(0).gameObject.activeSelf && two.transform.GetChild(1).gameObject.activeSelf);
     }
 
     // Rule: a pack already granted adds nothing when bought again, on either screen or after a restart.

@@ -313,13 +313,21 @@ namespace GoogleMobileAds.Api
             ShowLoaded();
         }
 
+        /// <summary>Host only: the user closes the next video before its end.</summary>
+        public static bool CloseNextEarly;
+
         /// <summary>
-        /// The video plays to its end, so the user earns the ad unit's reward.
+        /// Unless the user closes it early, the video plays to its end, so the user earns the ad
+        /// unit's reward.
         /// </summary>
         protected override void Play()
         {
             Raise(OnAdStarted);
-            if (OnAdRewarded != null)
+            if (CloseNextEarly)
+            {
+                CloseNextEarly = false;
+            }
+            else if (OnAdRewarded != null)
             {
                 OnAdRewarded(this, new Reward { Type = "Reward", Amount = 1 });
             }

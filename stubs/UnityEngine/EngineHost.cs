@@ -27,7 +27,7 @@ namespace UnityEngine
 
         internal static List<GameObject> Objects;
         internal static List<Pending> Invokes;
-        static List<Pending> coroutines;
+        internal static List<Pending> coroutines;
         static List<Object> toDestroy;
         static Dictionary<int, Action> scenes;
         static Dictionary<(Type, string, int), MethodInfo> methods;
@@ -160,16 +160,14 @@ namespace UnityEngine
             ForScripts(s => Call(s, "Update"));
             foreach (Pending p in Invokes.Where(p => Time.time >= p.due - 1e-4f).ToList())
             {
-                Invokes.Remove(p);
-                if (p.owner)
+                if (Invokes.Remove(p) && p.owner)
                 {
                     Call(p.owner, p.method);
                 }
             }
             foreach (Pending p in coroutines.Where(p => p.frame < Time.frames && Time.time >= p.due - 1e-4f).ToList())
             {
-                coroutines.Remove(p);
-                if (p.owner && p.owner.gameObject.activeInHierarchy)
+                if (coroutines.Remove(p) && p.owner && p.owner.gameObject.activeInHierarchy)
                 {
                     Advance(p);
                 }

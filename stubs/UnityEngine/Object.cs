@@ -216,6 +216,11 @@ namespace UnityEngine
             EngineHost.Invokes.Add(new EngineHost.Pending { owner = this, method = methodName, due = Time.time + time });
         }
 
+        public void CancelInvoke(string methodName)
+        {
+            EngineHost.Invokes.RemoveAll(p => p.owner == this && p.method == methodName);
+        }
+
         /// <summary>Runs the iterator at once up to its first yield; an inactive object logs an error instead.</summary>
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -227,6 +232,11 @@ namespace UnityEngine
             EngineHost.Pending p = new EngineHost.Pending { owner = this, routine = routine };
             EngineHost.Advance(p);
             return new Coroutine();
+        }
+
+        public void StopAllCoroutines()
+        {
+            EngineHost.coroutines.RemoveAll(p => p.owner == this);
         }
     }
 
