@@ -22,7 +22,7 @@ public class GameManager
     public bool isMute;
     public bool isFromGamePlay;
     public bool isStop;
-    public bool isMusic;
+    public bool isMusicOff;
     public bool isGemsRew;
     public bool isIAP2;
     public bool isSucssesful;

@@ -97,9 +97,7 @@ public class MainMenu : MonoBehaviour
             SoundOn();
         }
 
-        // isMusic true means music is muted, the reverse of what the name suggests; MusicOff sets
-        // it true.
-        if (GameManager.Instance.isMusic == true)
+        if (GameManager.Instance.isMusicOff == true)
         {
             MusicOff();
 
@@ -414,14 +412,14 @@ public class MainMenu : MonoBehaviour
     }
     public void MusicOn()
     {
-        GameManager.Instance.isMusic = false;
+        GameManager.Instance.isMusicOff = false;
         MusicOffBtn.SetActive(false);
         MusicOnBtn.SetActive(true);
         BgSound.GetComponent<AudioSource>().mute = false;
     }
     public void MusicOff()
     {
-        GameManager.Instance.isMusic = true;
+        GameManager.Instance.isMusicOff = true;
         MusicOnBtn.SetActive(false);
         MusicOffBtn.SetActive(true);
         BgSound.GetComponent<AudioSource>().mute = true;

@@ -102,8 +102,7 @@ public class StartGame : MonoBehaviour
             SoundOn();
         }
 
-        // isMusic set means music is off: MusicOff sets it to true and MusicOn clears it.
-        if (GameManager.Instance.isMusic)
+        if (GameManager.Instance.isMusicOff)
         {
             MusicOff();
         }
@@ -776,7 +775,7 @@ public class StartGame : MonoBehaviour
 
     public void MusicOn()
     {
-        GameManager.Instance.isMusic = false;
+        GameManager.Instance.isMusicOff = false;
         MusicOffBtn.SetActive(false);
         MusicOnBtn.SetActive(true);
         BgSound.GetComponent<AudioSource>().mute = false;
@@ -785,7 +784,7 @@ public class StartGame : MonoBehaviour
 
     public void MusicOff()
     {
-        GameManager.Instance.isMusic = true;
+        GameManager.Instance.isMusicOff = true;
         MusicOnBtn.SetActive(false);
         MusicOffBtn.SetActive(true);
         BgSound.GetComponent<AudioSource>().mute = true;
