@@ -640,8 +640,7 @@ public class DMAD : MonoBehaviour
     public int getRateUsFrequency()
     {
         // Falls back to 4 when the remote key is absent or not yet fetched.
-        int temp = RemoteSettings.GetInt("ShowRateUsAfterTimes", 4);
-        return temp;
+        return RemoteSettings.GetInt("ShowRateUsAfterTimes", 4);
     }
 
     /// <summary>
@@ -671,8 +670,7 @@ public class DMAD : MonoBehaviour
     }
     public string ShowRateUs()
     {
-        string url = string.Empty;
-        url = "market://details?id=" + bundleIdentifier;
+        string url = "market://details?id=" + bundleIdentifier;
         LogEvent("RateUsBtnPressed");
         return url;
     }
