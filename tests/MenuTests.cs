@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The menu's jobs (JOBS.md 1 to 11), driven through the host's commands.</summary>
+/// <summary>The menu, driven through the host's commands.</summary>
 public class MenuTests : GameTest
 {
     static MainMenu Menu => UnityEngine.Object.FindObjectOfType<MainMenu>();
@@ -56,7 +56,7 @@ public class MenuTests : GameTest
         Host.Start(PrefsFile);
     }
 
-    // Job 1: a fresh install gets 200 gems, name "You" and the first-launch panel, closed once for good.
+    // A fresh install gets 200 gems, name "You" and the first-launch panel, closed once for good.
     [Fact]
     public void FirstLaunch()
     {
@@ -73,7 +73,7 @@ public class MenuTests : GameTest
         AssertGems(200);
     }
 
-    // Job 3: four wins in a row pay 300 gems at the menu start with the achievement bar.
+    // Four wins in a row pay 300 gems at the menu start with the achievement bar.
     [Fact]
     public void MenuAchievements()
     {
@@ -87,7 +87,7 @@ public class MenuTests : GameTest
         Assert.False(Menu.CoinsAnim.activeSelf);
     }
 
-    // Job 4: sound and music off in the menu hold in the round, and on again in the round holds in the menu.
+    // Sound and music off in the menu hold in the round, and on again in the round holds in the menu.
     [Fact]
     public void SoundAndMusic()
     {
@@ -104,7 +104,7 @@ public class MenuTests : GameTest
         Assert.True(Menu.MusicButton.activeSelf && !Menu.SoundOffButton.activeSelf && Menu.MusicOnBtn.activeSelf);
     }
 
-    // Job 5: a typed name is stored and shown at the next start; an empty field keeps it.
+    // A typed name is stored and shown at the next start; an empty field keeps it.
     [Fact]
     public void PlayerName()
     {
@@ -118,7 +118,7 @@ public class MenuTests : GameTest
         Assert.Equal("Ada", PlayerPrefs.GetString("Name"));
     }
 
-    // Job 6: Facebook and YouTube pay 50 gems once online, then only open the page; offline shows NoInterNet.
+    // Facebook and YouTube pay 50 gems once online, then only open the page; offline shows NoInterNet.
     [Fact]
     public void FacebookAndYouTube()
     {
@@ -141,7 +141,7 @@ public class MenuTests : GameTest
         Assert.False(Menu.FB.activeSelf || Menu.YT.activeSelf);
     }
 
-    // Job 7: rate us opens the store page of the bundle, more games the account's search; both are logged.
+    // Rate us opens the store page of the bundle, more games the account's search; both are logged.
     [Fact]
     public void RateUsAndMoreGames()
     {
@@ -153,7 +153,7 @@ public class MenuTests : GameTest
         Assert.Contains("analytics: MoreFunButtonClicked", more);
     }
 
-    // Job 8: Escape toggles the exit menu only with no other panel open; Exit logs and quits.
+    // Escape toggles the exit menu only with no other panel open; Exit logs and quits.
     [Fact]
     public void Exit()
     {
@@ -173,7 +173,7 @@ public class MenuTests : GameTest
         Assert.Contains("int FirstTimeRew = 1", File.ReadAllLines(PrefsFile));
     }
 
-    // Job 9: settings, achievements, store and no-video panels open and close; seeing achievements drops the red dot.
+    // Settings, achievements, store and no-video panels open and close; seeing achievements drops the red dot.
     [Fact]
     public void MenuPanels()
     {
@@ -198,7 +198,7 @@ public class MenuTests : GameTest
         Assert.False(Menu.NoVideo.activeSelf);
     }
 
-    // Job 10: the daily reward is ready at first; claiming shows +50, pays 50 after 2 s and starts 24 hours.
+    // The daily reward is ready at first; claiming shows +50, pays 50 after 2 s and starts 24 hours.
     [Fact]
     public void DailyReward()
     {
@@ -214,7 +214,7 @@ public class MenuTests : GameTest
         Assert.True(Menu.DailyReward_NotReady.activeSelf && !Menu.DailyReward_Ready.activeSelf);
     }
 
-    // Job 11: after 15 minutes of play one item unlocks, and never again on a later start.
+    // After 15 minutes of play one item unlocks, and never again on a later start.
     [Fact]
     public void FifteenMinuteUnlock()
     {
@@ -277,7 +277,7 @@ public class MenuTests : GameTest
         Assert.Equal("23 : 59", Countdown);
     }
 
-    // Job 2: the random reward shows at visits 3 and 8 with one gift, the rate popup (which Rateclose closes) at 5 and 10.
+    // The random reward shows at visits 3 and 8 with one gift, the rate popup (which Rateclose closes) at 5 and 10.
     [Fact]
     public void MenuVisits()
     {

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The round's jobs (JOBS.md 18 to 26) and the rules they rest on, driven through the host's commands.</summary>
+/// <summary>The round and the rules it rests on, driven through the host's commands.</summary>
 public class RoundTests : GameTest
 {
     static StartGame Round => Object.FindObjectOfType<StartGame>();
@@ -100,7 +100,7 @@ public class RoundTests : GameTest
         Do("online");
     }
 
-    // Job 18: the mode buttons load the round solo or team; the fifth play unlocks a galaxy and loads 1.5 s later.
+    // The mode buttons load the round solo or team; the fifth play unlocks a galaxy and loads 1.5 s later.
     [Fact]
     public void StartRound()
     {
@@ -127,7 +127,7 @@ public class RoundTests : GameTest
         Assert.Equal(5, Pref("Played"));
     }
 
-    // Job 19: chosen skin and galaxy, six solo rivals in other skins, 4 + 4 + 3 team blobs in three skins, the 7-streak shield.
+    // Chosen skin and galaxy, six solo rivals in other skins, 4 + 4 + 3 team blobs in three skins, the 7-streak shield.
     [Fact]
     public void RoundSetup()
     {
@@ -158,7 +158,7 @@ public class RoundTests : GameTest
         Assert.Contains(ImageOf(Player, 0).sprite.name, skins);
     }
 
-    // Job 20: a finger moves the player toward it and stops at the edge; a mouse drag moves it by fixed steps.
+    // A finger moves the player toward it and stops at the edge; a mouse drag moves it by fixed steps.
     [Fact]
     public void Moving()
     {
@@ -176,7 +176,7 @@ public class RoundTests : GameTest
         Assert.Equal(240f, Player.transform.position.y);
     }
 
-    // Job 21: a star, a smaller rival (back shielded 3 s later) and the bonus are eaten; SuperNova shelters; Split lasts 30 s.
+    // A star, a smaller rival (back shielded 3 s later) and the bonus are eaten; SuperNova shelters; Split lasts 30 s.
     [Fact]
     public void Eating()
     {
@@ -223,7 +223,7 @@ public class RoundTests : GameTest
         Assert.Equal(0, Pref("Revive"));
     }
 
-    // Job 22: rivals wander in bounds, flee Red, chase and eat a smaller player; Red eats a rival that comes back as itself.
+    // Rivals wander in bounds, flee Red, chase and eat a smaller player; Red eats a rival that comes back as itself.
     [Fact]
     public void Enemies()
     {
@@ -254,7 +254,7 @@ public class RoundTests : GameTest
         Assert.All(Rivals, e => Assert.Same(e, Kid(e, 0).GetComponent<EnemyCollision>().MyPar));
     }
 
-    // Job 23: a dead solo player gets the draining revive popup and comes back at a spawn point, shielded for 3 s.
+    // A dead solo player gets the draining revive popup and comes back at a spawn point, shielded for 3 s.
     [Fact]
     public void DeathAndRevive()
     {
@@ -275,7 +275,7 @@ public class RoundTests : GameTest
         Assert.False(GM.isShield);
     }
 
-    // Job 24: warning at 10 s; the board ranks the biggest first; at 0 the score board, one marked row, its gems, a win and an interstitial.
+    // Warning at 10 s; the board ranks the biggest first; at 0 the score board, one marked row, its gems, a win and an interstitial.
     [Fact]
     public void SoloRoundEnd()
     {
@@ -307,7 +307,7 @@ public class RoundTests : GameTest
         Assert.Contains("AdShown_Scene_2", said);
     }
 
-    // Job 25: the pie follows the scores; a death with no video ends the team round with trophies, gems and a win.
+    // The pie follows the scores; a death with no video ends the team round with trophies, gems and a win.
     [Fact]
     public void TeamRoundEnd()
     {
@@ -332,7 +332,7 @@ public class RoundTests : GameTest
         Assert.Equal(1, Pref("Wins"));
     }
 
-    // Job 26: pause and resume, home, no video offline, continue ("+N", home 2 s later) and the double reward ("+2N").
+    // Pause and resume, home, no video offline, continue ("+N", home 2 s later) and the double reward ("+2N").
     [Fact]
     public void RoundControls()
     {

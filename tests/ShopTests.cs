@@ -52,7 +52,7 @@ public class ShopTests : GameTest
         PlayerPrefs.SetInt(key, value);
     }
 
-    // Job 12: offline shows NoInterNet; a video pays 50 gems 0.3 s after it plays to its end; no video shows NoVideo.
+    // Offline shows NoInterNet; a video pays 50 gems 0.3 s after it plays to its end; no video shows NoVideo.
     [Fact]
     public void VideoForGems()
     {
@@ -74,7 +74,7 @@ public class ShopTests : GameTest
         Assert.Equal(300, Pref("Gems"));
     }
 
-    // Job 13: a two-view tile counts down "N Left", then unlocks, counts one more opened item and adds its galaxy.
+    // A two-view tile counts down "N Left", then unlocks, counts one more opened item and adds its galaxy.
     [Fact]
     public void VideoUnlockTile()
     {
@@ -90,7 +90,7 @@ public class ShopTests : GameTest
         Assert.Equal((1, 2), (Pref("GlaxiIndex"), Pref("GlaxiOpened0")));
     }
 
-    // Job 14: stored galaxies and skins show open with their count; the chosen ones are used by the next round.
+    // Stored galaxies and skins show open with their count; the chosen ones are used by the next round.
     [Fact]
     public void StoreShowsAndChoosesItems()
     {
@@ -111,7 +111,7 @@ public class ShopTests : GameTest
         Assert.True(Obj("Effect3").activeSelf);
     }
 
-    // Job 15: gem achievements pay when due (300 once, 400 resets Enemyeat, 1500 once); Glaxy and Skin choose the item.
+    // Gem achievements pay when due (300 once, 400 resets Enemyeat, 1500 once); Glaxy and Skin choose the item.
     [Fact]
     public void AchievementRewards()
     {
@@ -129,7 +129,7 @@ public class ShopTests : GameTest
         Assert.Equal((7, 26), (GameManager.Instance.GlaxyId, GameManager.Instance.SkinId));
     }
 
-    // Job 16: the store declines by default: OnPurchaseFailed, nothing granted, the banner stays; no click grants a purchase.
+    // The store declines by default: OnPurchaseFailed, nothing granted, the banner stays; no click grants a purchase.
     [Fact]
     public void UnpaidPackGrantsNothing()
     {
@@ -141,7 +141,7 @@ public class ShopTests : GameTest
         Assert.Equal("", Do("adclick banner"));
     }
 
-    // Job 16: approved, each pack grants its items, gems and ad removal on the screen that sold it; no restore on Android.
+    // Approved, each pack grants its items, gems and ad removal on the screen that sold it; no restore on Android.
     [Fact]
     public void ApprovedPacksGrant()
     {
@@ -163,7 +163,7 @@ public class ShopTests : GameTest
         Assert.Contains("Not supported on this platform. Current = Android", Do("click IAP callRestorePurchases"));
     }
 
-    // Job 17: banner at start, consent handed on, taps logged, video reload, interstitial 1 s after a round, RemoveAds.
+    // Banner at start, consent handed on, taps logged, video reload, interstitial 1 s after a round, RemoveAds.
     [Fact]
     public void AdsAndAnalytics()
     {
@@ -187,7 +187,7 @@ public class ShopTests : GameTest
         Assert.DoesNotContain("ad shown", EndRound() + Do("wait 1.1"));
     }
 
-    // Job 27: string, int and float lists read back; a shorter list leaves no stale entry; boot printed the test names.
+    // String, int and float lists read back; a shorter list leaves no stale entry; boot printed the test names.
     [Fact]
     public void StoredLists()
     {
@@ -203,7 +203,7 @@ public class ShopTests : GameTest
         Assert.Equal(new[] { 1.5f, -2f }, CollectionPrefs.getFloat("F"));
     }
 
-    // Job 28: JSON text parses and prints back; malformed text throws.
+    // JSON text parses and prints back; malformed text throws.
     [Fact]
     public void JsonParse()
     {
@@ -211,7 +211,7 @@ public class ShopTests : GameTest
         Assert.ThrowsAny<Exception>(() => JSON.Parse("{\"name\": "));
     }
 
-    // Job 29: one Music after loads; intro shrinks and hides; spinner turns and stops; parallax; trophy pop; two sparks per 2 s.
+    // One Music after loads; intro shrinks and hides; spinner turns and stops; parallax; trophy pop; two sparks per 2 s.
     [Fact]
     public void Effects()
     {
