@@ -8,7 +8,7 @@ using UnityEngine.UI;
 public class CountTimer : MonoBehaviour
 {
     private float minutes = 15f;
-    private float seconds, miliseconds;
+    private float seconds, hundredths;
     private bool stop;
     private static CountTimer instance = null;
     public GameObject AchievementBar;
@@ -63,8 +63,8 @@ public class CountTimer : MonoBehaviour
         {
             return;
         }
-        // miliseconds counts hundredths: it refills to 100 and drops by deltaTime*100.
-        if (miliseconds <= 0)
+        // hundredths refills to 100 and drops by deltaTime*100.
+        if (hundredths <= 0)
         {
             if (seconds <= 0)
             {
@@ -76,9 +76,9 @@ public class CountTimer : MonoBehaviour
             {
                 seconds--;
             }
-            miliseconds = 100f;
+            hundredths = 100f;
         }
-        miliseconds -= Time.deltaTime * 100;
+        hundredths -= Time.deltaTime * 100;
         // Stops once minutes go negative, i.e. after the last 0:00 second elapses.
         if (minutes < 0)
         {

@@ -314,25 +314,25 @@ public class Enemy : MonoBehaviour
             if (tiempo > DirTime)
             {
                 DirTime = UnityEngine.Random.Range(2, 4);
-                // Integer Random.Range excludes the upper bound, so ez is 0..14 and the value 15
-                // in the first test never occurs; 3, 7 and 11 give the up-right diagonal.
-                int ez = UnityEngine.Random.Range(0, 15);
-                if (ez == 3 || ez == 7 || ez == 11 || ez == 15)
+                // Integer Random.Range excludes the upper bound, so direction is 0..14 and the
+                // value 15 in the first test never occurs; 3, 7 and 11 give the up-right diagonal.
+                int direction = UnityEngine.Random.Range(0, 15);
+                if (direction == 3 || direction == 7 || direction == 11 || direction == 15)
                 {
                     x = velocidadMax;
                     y = velocidadMax;
                 }
-                else if (ez == 0 || ez == 4 || ez == 8 || ez == 12)
+                else if (direction == 0 || direction == 4 || direction == 8 || direction == 12)
                 {
                     x = -velocidadMax;
                     y = -velocidadMax;
                 }
-                else if (ez == 1 || ez == 5 || ez == 9 || ez == 13)
+                else if (direction == 1 || direction == 5 || direction == 9 || direction == 13)
                 {
                     x = -velocidadMax;
                     y = velocidadMax;
                 }
-                else if (ez == 2 || ez == 6 || ez == 10 || ez == 14)
+                else if (direction == 2 || direction == 6 || direction == 10 || direction == 14)
                 {
                     x = velocidadMax;
                     y = -velocidadMax;
@@ -468,23 +468,23 @@ public class Enemy : MonoBehaviour
                 // only fire when tiempo was already past Movtime.
                 if (tiempo > Movtime)
                 {
-                    int g = UnityEngine.Random.Range(0, 15);
-                    if (g == 3 || g == 7 || g == 11 || g == 15)
+                    int direction = UnityEngine.Random.Range(0, 15);
+                    if (direction == 3 || direction == 7 || direction == 11 || direction == 15)
                     {
                         x = velocidadMax;
                         y = velocidadMax;
                     }
-                    else if (g == 0 || g == 4 || g == 8 || g == 12)
+                    else if (direction == 0 || direction == 4 || direction == 8 || direction == 12)
                     {
                         x = -velocidadMax;
                         y = -velocidadMax;
                     }
-                    else if (g == 1 || g == 5 || g == 9 || g == 13)
+                    else if (direction == 1 || direction == 5 || direction == 9 || direction == 13)
                     {
                         x = -velocidadMax;
                         y = velocidadMax;
                     }
-                    else if (g == 2 || g == 6 || g == 10 || g == 14)
+                    else if (direction == 2 || direction == 6 || direction == 10 || direction == 14)
                     {
                         x = velocidadMax;
                         y = -velocidadMax;
@@ -567,23 +567,23 @@ public class Enemy : MonoBehaviour
 
                 if (tiempo > Movtime)
                 {
-                    int g = UnityEngine.Random.Range(0, 15);
-                    if (g == 3 || g == 7 || g == 11 || g == 15)
+                    int direction = UnityEngine.Random.Range(0, 15);
+                    if (direction == 3 || direction == 7 || direction == 11 || direction == 15)
                     {
                         x = velocidadMax;
                         y = velocidadMax;
                     }
-                    else if (g == 0 || g == 4 || g == 8 || g == 12)
+                    else if (direction == 0 || direction == 4 || direction == 8 || direction == 12)
                     {
                         x = -velocidadMax;
                         y = -velocidadMax;
                     }
-                    else if (g == 1 || g == 5 || g == 9 || g == 13)
+                    else if (direction == 1 || direction == 5 || direction == 9 || direction == 13)
                     {
                         x = -velocidadMax;
                         y = velocidadMax;
                     }
-                    else if (g == 2 || g == 6 || g == 10 || g == 14)
+                    else if (direction == 2 || direction == 6 || direction == 10 || direction == 14)
                     {
                         x = velocidadMax;
                         y = -velocidadMax;

@@ -157,8 +157,8 @@ public class HourlyReward : MonoBehaviour
         ulong currentTime = (ulong)System.DateTime.Now.Ticks;
         // Ticks are 100 ns. Example: 50,000,000 ticks / 10,000 = 5000 ms, / 1000 = 5 s.
         ulong diff = (currentTime - applicationPauseTime);
-        ulong m_tickstoseconds = diff / TimeSpan.TicksPerMillisecond;
-        float m_timeInSeconds = (float)m_tickstoseconds / 1000;
+        ulong m_timeInMilliseconds = diff / TimeSpan.TicksPerMillisecond;
+        float m_timeInSeconds = (float)m_timeInMilliseconds / 1000;
 
         print("Coming after seconds" + m_timeInSeconds);
         print("Time left for life fill in seconds: " + timeLeft);

@@ -102,15 +102,14 @@ public class Timer : MonoBehaviour
             PlayerPrefs.SetInt("ConWins", 0);
         }
 
-        // Each board row reads its number, name and points from children 0 to 2. A row above index
+        // Each board row reads its number and name from children 0 and 1. A row above index
         // 5 keeps the last value drawn.
         for (int i = 0; i < hallOfFame.transform.childCount; i++)
         {
             hallOfFame.transform.GetChild(i).gameObject.SetActive(true);
 
-            string n = hallOfFame.transform.GetChild(i).transform.GetChild(0).GetComponent<Text>().text;
-            string m = hallOfFame.transform.GetChild(i).transform.GetChild(1).GetComponent<Text>().text;
-            string p = hallOfFame.transform.GetChild(i).transform.GetChild(2).GetComponent<Text>().text;
+            string rank = hallOfFame.transform.GetChild(i).transform.GetChild(0).GetComponent<Text>().text;
+            string playerName = hallOfFame.transform.GetChild(i).transform.GetChild(1).GetComponent<Text>().text;
             if (i == 0)
             {
                     // The integer Range excludes its upper bound, so this gives 300 to 349.
@@ -144,7 +143,7 @@ public class Timer : MonoBehaviour
                 GameManager.Instance.PlayerScore = fscore;
 
             }
-            Score.transform.GetChild(i).transform.GetChild(1).GetComponent<Text>().text = n + " " + m;
+            Score.transform.GetChild(i).transform.GetChild(1).GetComponent<Text>().text = rank + " " + playerName;
             int score = Mathf.RoundToInt(fscore);
             Score.transform.GetChild(i).transform.GetChild(2).GetComponent<Text>().text = score.ToString();
         }
